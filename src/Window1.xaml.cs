@@ -204,7 +204,7 @@ namespace MyWater
             try
             {
                 WaterText txt = new WaterText();
-                img.Source = txt.BuildIamge(OldBmp, rec, text, fontName, size, DpiX, DpiX, paddingH, paddingV, wLoca, clr, IsBold, IsItalic);
+                img.Source = txt.BuildImage(OldBmp, rec, text, fontName, size, DpiX, DpiX, paddingH, paddingV, wLoca, clr, IsBold, IsItalic);
                 return true;
             }
             catch

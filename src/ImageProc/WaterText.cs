@@ -7,7 +7,7 @@ namespace ImageProc
 {
     public class WaterText
     {
-        public BitmapSource BuildIamge(BitmapSource src, Rect rect, string test, string fontFamily, double fontSize,
+        public BitmapSource BuildImage(BitmapSource src, Rect rect, string text, string fontFamily, double fontSize,
              double DpiX, double DpiY, double PaddingH, double PaddingV, WaterLocation loca, System.Windows.Media.Color wcolor, bool IsBold, bool IsItalic)
         {
             DrawingVisual dv = new DrawingVisual();
@@ -15,12 +15,12 @@ namespace ImageProc
             {
                 dc.DrawImage(src, rect);
 
-                FontFamily colorFont = new FontFamily(fontFamily);
+                FontFamily family = new FontFamily(fontFamily);
                 FontStyle fs = IsItalic == true ? FontStyles.Italic : FontStyles.Normal;
                 FontWeight fb = IsBold == true ? FontWeights.Bold : FontWeights.Normal;
-                Typeface typeface = new Typeface(colorFont, fs, fb, FontStretches.Normal);
+                Typeface typeface = new Typeface(family, fs, fb, FontStretches.Normal);
                 Brush colorBrush = new SolidColorBrush(wcolor);
-                FormattedText formattedText = new FormattedText(test,
+                FormattedText formattedText = new FormattedText(text,
                                                                 System.Globalization.CultureInfo.CurrentCulture,
                                                                 FlowDirection.LeftToRight,
                                                                 typeface,
