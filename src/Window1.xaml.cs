@@ -134,7 +134,7 @@ namespace MyWater
                 {
                     using (FileStream fsos = File.Open(FileName, FileMode.Create, FileAccess.Write))
                     {
-                        encode.Frames.Add(BitmapFrame.Create((System.Windows.Media.Imaging.BitmapSource)img.Source));
+                        encode.Frames.Add(BitmapFrame.Create((BitmapSource)img.Source));
                         encode.Save(fsos);
                         fsos.Close();
                     }
@@ -199,8 +199,8 @@ namespace MyWater
                     break;
             }
             System.Windows.Media.Color clr = myColorPicker.SelectedColor;
-            bool IsBold = ckIsBold.IsChecked == true ? true : false;
-            bool IsItalic = ckIsItalic.IsChecked == true ? true : false;
+            bool IsBold = ckIsBold.IsChecked == true;
+            bool IsItalic = ckIsItalic.IsChecked == true;
             try
             {
                 WaterText txt = new WaterText();

@@ -16,8 +16,8 @@ namespace ImageProc
                 dc.DrawImage(src, rect);
 
                 FontFamily family = new FontFamily(fontFamily);
-                FontStyle fs = IsItalic == true ? FontStyles.Italic : FontStyles.Normal;
-                FontWeight fb = IsBold == true ? FontWeights.Bold : FontWeights.Normal;
+                FontStyle fs = IsItalic ? FontStyles.Italic : FontStyles.Normal;
+                FontWeight fb = IsBold ? FontWeights.Bold : FontWeights.Normal;
                 Typeface typeface = new Typeface(family, fs, fb, FontStretches.Normal);
                 Brush colorBrush = new SolidColorBrush(wcolor);
                 FormattedText formattedText = new FormattedText(text,
@@ -102,11 +102,9 @@ namespace ImageProc
                 formattedText.TextAlignment = txtA;
                 dc.DrawText(formattedText, new Point(OldX, OldY));
             }
-            {
-                var background = new RenderTargetBitmap(src.PixelWidth, src.PixelHeight,DpiX,DpiY,PixelFormats.Default);
-                background.Render(dv);
-                return background;
-            }
+            var background = new RenderTargetBitmap(src.PixelWidth, src.PixelHeight,DpiX,DpiY,PixelFormats.Default);
+            background.Render(dv);
+            return background;
         }
     }
 }
